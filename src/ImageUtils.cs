@@ -2,7 +2,6 @@ using NextBiometrics.Devices;
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using System.IO;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 namespace FennoLix.Misc
@@ -92,7 +91,7 @@ namespace FennoLix.Misc
                 // A cancelled dialog leaves FileName empty, so nothing is written.
                 if (!string.IsNullOrEmpty(dialog.FileName))
                 {
-                    using (var stream = dialog.OpenFile() as FileStream)
+                    using (var stream = dialog.OpenFile())
                     {
                         // FilterIndex is 1-based and follows the order of the Filter string.
                         switch (dialog.FilterIndex)
