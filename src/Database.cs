@@ -223,7 +223,7 @@ namespace FennoLix.Misc
                 using (var command = connection.CreateCommand())
                 {
                     // Rows are matched by Id, not by Name.
-                    command.CommandText = $@"DELETE FROM 'Templates' WHERE Id = @param1";
+                    command.CommandText = @"DELETE FROM 'Templates' WHERE Id = @param1";
                     command.Parameters.AddWithValue("@param1", template.Id);
                     command.ExecuteNonQuery();
                 }
