@@ -57,11 +57,11 @@ namespace FennoLix.Misc
         }
 
         /// <summary>
-        /// Gets the database.
+        /// Gets the templates loaded from and added to the database.
         /// </summary>
         public IReadOnlyCollection<Template> Templates
         {
-            get { return _database; }
+            get { return _templates; }
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace FennoLix.Misc
         /// </value>
         public NBBiometricsContext BiometricsContext { get; set; }
 
-        private readonly List<Template> _database = new List<Template>();
+        private readonly List<Template> _templates = new List<Template>();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Database" /> class.
@@ -277,7 +277,7 @@ namespace FennoLix.Misc
                             var type = (NBBiometricsTemplateType)reader.GetInt32(2);
                             var data = (Byte[])reader.GetValue(4);
 
-                            _database.Add(new Template(id, name, BiometricsContext.LoadTemplate(type, data)));
+                            _templates.Add(new Template(id, name, BiometricsContext.LoadTemplate(type, data)));
                         }
                     }
                 }
@@ -300,14 +300,14 @@ namespace FennoLix.Misc
         {
             // Names are compared by exact, case-sensitive string equality, matching the UNIQUE
             // constraint on the column.
-            if (_database.FirstOrDefault(x => (x.Name == name)) != null)
+            if (_templates.FirstOrDefault(x => (x.Name == name)) != null)
             {
                 throw new ApplicationException("Template with specified name already exists in the database");
             }
 
             // The in-memory list changes only after the database insert succeeds, so a failed
             // insert leaves the list unchanged.
-            _database.Add(AddTemplate(name, template));
+            _templates.Add(AddTemplate(name, template));
         }
 
         /// <summary>
@@ -318,13 +318,13 @@ namespace FennoLix.Misc
         {
             // Looks the template up by name rather than by reference, so a different Template
             // object with the same name removes the stored entry. An unknown name does nothing.
-            var removeTemplate = _database.FirstOrDefault(x => x.Name == template.Name);
+            var removeTemplate = _templates.FirstOrDefault(x => x.Name == template.Name);
             if (removeTemplate != null)
             {
                 // The row is deleted before the list entry is removed; if the delete throws, the
                 // list keeps the entry.
                 DeleteTemplate(removeTemplate);
-                _database.Remove(removeTemplate);
+                _templates.Remove(removeTemplate);
             }
         }
     }
